@@ -1,4 +1,3 @@
-using FixedTimeNamespace;
 using UnityEngine;
 
 

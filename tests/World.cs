@@ -1,0 +1,30 @@
+using UnityEngine;
+using Xunit;
+
+// The engine world is static: one test at a time, each from an empty world.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class World
+{
+    protected World()
+    {
+        Engine.Reset();
+        PlayerPrefs.DeleteAll();
+        FixedTime.fixedFrameCount = 0;
+    }
+
+    /// <summary>The player on ground at y 13 with a FixedTime object, as the example's level has them.</summary>
+    protected static PlatformerScript PlayerOnGround()
+    {
+        PlatformerScript player = null;
+        Engine.Build(() =>
+        {
+            new GameObject("FixedTime").AddComponent<FixedTime>();
+            player = Scenes.Player(new Vector3(4, 14, 0));
+            Scenes.Ground(new Vector3(20, 13, 0), new Vector2(40, 1));
+        });
+        return player;
+    }
+
+    protected static void Hold(string button, bool held = true) => Input.SetHeld(button, held);
+}
