@@ -1,4 +1,6 @@
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The engine world is static: one test at a time, each from an empty world.
@@ -24,6 +26,26 @@ public abstract class World
             Scenes.Ground(new Vector3(20, 13, 0), new Vector2(40, 1));
         });
         return player;
+    }
+
+    /// <summary>Level 1 of the example, loaded as the menu loads it.</summary>
+    protected static PlatformerScript Level()
+    {
+        Scenes.Register();
+        SceneManager.Load(1);
+        return Get<PlatformerScript>("Player");
+    }
+
+    protected static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+
+    protected static T Private<T>(object target, string field) =>
+        (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+
+    protected static void Click()
+    {
+        Hold("Mouse0");
+        Engine.Step();
+        Hold("Mouse0", false);
     }
 
     protected static void Hold(string button, bool held = true) => Input.SetHeld(button, held);

@@ -120,8 +120,11 @@ namespace UnityEngine
         public static Quaternion Inverse(Quaternion q) => N.Quaternion.Inverse(q);
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => N.Quaternion.Lerp(a, b, Mathf.Clamp01(t));
 
-        public static float Angle(Quaternion a, Quaternion b) =>
-            MathF.Acos(MathF.Min(MathF.Abs(N.Quaternion.Dot(a, b)), 1f)) * 2f * Mathf.Rad2Deg;
+        public static float Angle(Quaternion a, Quaternion b)
+        {
+            var d = Inverse(a) * b;
+            return 2f * MathF.Atan2(MathF.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z), MathF.Abs(d.w)) * Mathf.Rad2Deg;
+        }
 
         public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
         {
