@@ -162,7 +162,7 @@ public static class Scenes
         go.transform.position = position;
         go.AddComponent<CoinScript>();
         Box(go, new Vector2(0.6f, 0.6f));
-        Child(go, "Model").AddComponent<MeshRenderer>();
+        Child(go, "Model").AddComponent<MeshRenderer>().materials = new[] { new Material(), new Material() };
         return go;
     }
 
