@@ -95,11 +95,16 @@ public static class Scenes
         var go = new GameObject("Main Camera") { tag = "MainCamera" };
         go.transform.position = new Vector3(20, 15, -10);
         go.AddComponent<Camera>();
-        var waypoint = Child(go, "Waypoint").AddComponent<Camera>();
-        waypoint.enabled = false;
+        // A wide view of the sheet and a closer one; the cameras only mark the places.
+        var waypoints = new[] { new GameObject("Wide").AddComponent<Camera>(), new GameObject("Close").AddComponent<Camera>() };
+        waypoints[0].transform.position = go.transform.position;
+        waypoints[0].orthographicSize = 8;
+        waypoints[1].transform.position = new Vector3(10, 14, -10);
+        waypoints[1].orthographicSize = 4;
+        foreach (var waypoint in waypoints) waypoint.enabled = false;
         var shake = go.AddComponent<ScreenShakeScript>();
         Engine.Set(shake, "_slowdownSpeed", 2f);
-        return Engine.Set(go.AddComponent<CameraScript>(), "_waypoints", new[] { waypoint });
+        return Engine.Set(go.AddComponent<CameraScript>(), "_waypoints", waypoints);
     }
 
     public static ScaleScript MobiusCam(MobiusScript sheet, CameraScript main)

@@ -38,6 +38,16 @@ public abstract class World
 
     protected static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
+    /// <summary>A 4 x 2 quad on go whose UVs span what cam sees, mapped by a WorldToMobiusTranslator.</summary>
+    protected static WorldToMobiusTranslator Quad(GameObject go, Camera cam)
+    {
+        var mesh = go.AddComponent<MeshFilter>().mesh;
+        mesh.vertices = new[] { new Vector3(-2, -1, 0), new Vector3(2, -1, 0), new Vector3(2, 1, 0), new Vector3(-2, 1, 0) };
+        mesh.uv = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(1, 1), new Vector2(0, 1) };
+        mesh.triangles = new[] { 0, 1, 2, 0, 2, 3 };
+        return Engine.Set(go.AddComponent<WorldToMobiusTranslator>(), "_textureCam", cam);
+    }
+
     protected static T Private<T>(object target, string field) =>
         (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 
