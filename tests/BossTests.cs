@@ -39,12 +39,7 @@ public class BossTests : World
             Engine.Set(scroll, "_scrollSpeed", 5f);
             Engine.Set(scroll, "_scrollAcceleration", 5f);
             Engine.Set(scroll, "_maxX", 3f);
-            var key = new GameObject("Key");
-            key.transform.position = new Vector3(6, 14, 0);
-            Scenes.Box(key, new Vector2(0.5f, 0.5f));
-            Scenes.Sounds(key, "Grab");
-            key.AddComponent<ScreenWrap3D>()._spriteToCopy = Scenes.Child(key, "Model");
-            Engine.Set(key.AddComponent<PickupAbleItemScript>(), "_objectsToActivate", new GameObject[0]);
+            var key = Item(6).gameObject;
             Engine.Set(key.AddComponent<BossKeyScript>(), "_boss", _boss);
             Engine.Set(key.GetComponent<BossKeyScript>(), "_scroll", scroll);
 

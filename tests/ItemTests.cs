@@ -3,19 +3,6 @@ using Xunit;
 
 public class ItemTests : World
 {
-    private static PickupAbleItemScript Item(float x, string tag = "Untagged", params GameObject[] activate)
-    {
-        var go = new GameObject("Item") { tag = tag };
-        go.transform.position = new Vector3(x, 14, 0);
-        Scenes.Box(go, new Vector2(0.5f, 0.5f));
-        Scenes.Sounds(go, "Grab", "Bounce");
-        go.AddComponent<ScreenWrap3D>()._spriteToCopy = Scenes.Child(go, "Model");
-        var item = go.AddComponent<PickupAbleItemScript>();
-        Engine.Set(item, "_frequency", 0.2f);
-        Engine.Set(item, "_amplitude", 0.3f);
-        return Engine.Set(item, "_objectsToActivate", activate);
-    }
-
     [Fact]
     public void PlayerGrabsAnItemThatFollowsHimAcrossTheEdge()
     {

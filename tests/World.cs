@@ -36,6 +36,20 @@ public abstract class World
         return Get<PlatformerScript>("Player");
     }
 
+    /// <summary>A carryable item at x on the example's ground, as the scripts look it up.</summary>
+    protected static PickupAbleItemScript Item(float x, string tag = "Untagged", params GameObject[] activate)
+    {
+        var go = new GameObject("Item") { tag = tag };
+        go.transform.position = new Vector3(x, 14, 0);
+        Scenes.Box(go, new Vector2(0.5f, 0.5f));
+        Scenes.Sounds(go, "Grab", "Bounce");
+        go.AddComponent<ScreenWrap3D>()._spriteToCopy = Scenes.Child(go, "Model");
+        var item = go.AddComponent<PickupAbleItemScript>();
+        Engine.Set(item, "_frequency", 0.2f);
+        Engine.Set(item, "_amplitude", 0.3f);
+        return Engine.Set(item, "_objectsToActivate", activate);
+    }
+
     protected static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
     /// <summary>A 4 x 2 quad on go whose UVs span what cam sees, mapped by a WorldToMobiusTranslator.</summary>

@@ -148,7 +148,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public T GetComponent<T>() where T : class => Components.OfType<T>().FirstOrDefault(c => (c as Object) != null);
+        public T GetComponent<T>() where T : class => GetComponents<T>().FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>() where T : class =>
             GetComponents<T>().Concat(transform.Children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>())).ToArray();
