@@ -69,10 +69,12 @@ public static class Scenes
         return child;
     }
 
-    public static BoxCollider2D Box(GameObject go, Vector2 size)
+    /// <summary>A solid box, or a trigger for what the scripts meet through OnTriggerEnter2D.</summary>
+    public static BoxCollider2D Box(GameObject go, Vector2 size, bool isTrigger = false)
     {
         var box = go.AddComponent<BoxCollider2D>();
         box.size = size;
+        box.isTrigger = isTrigger;
         return box;
     }
 
@@ -147,7 +149,7 @@ public static class Scenes
         {
             var sensor = Child(go, "Sensor" + i, sensors[i].Item1);
             Engine.Set(sensor.AddComponent<GroundColliderScript>(), "_type", i);
-            Box(sensor, sensors[i].Item2);
+            Box(sensor, sensors[i].Item2, true);
         }
 
         return player;
@@ -166,7 +168,7 @@ public static class Scenes
         var go = new GameObject("Coin") { tag = "Coin" };
         go.transform.position = position;
         go.AddComponent<CoinScript>();
-        Box(go, new Vector2(0.6f, 0.6f));
+        Box(go, new Vector2(0.6f, 0.6f), true);
         Child(go, "Model").AddComponent<MeshRenderer>().materials = new[] { new Material(), new Material() };
         return go;
     }
@@ -185,7 +187,7 @@ public static class Scenes
     {
         var go = new GameObject("Door") { tag = "Door" };
         go.transform.position = position;
-        Box(go, new Vector2(1, 2));
+        Box(go, new Vector2(1, 2), true);
         go.AddComponent<Squishy>();
         go.AddComponent<Animator>();
         Sounds(go, "Open", "Jingle", "Enter");

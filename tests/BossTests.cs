@@ -29,7 +29,7 @@ public class BossTests : World
             _hitBoxPrefab = Engine.Prefab(new GameObject("Hit Box") { tag = "LaserHitBox" });
             _hitBoxPrefab.AddComponent<LaserHitBoxScript>();
             _hitBoxPrefab.AddComponent<ParticleSystem>();
-            Scenes.Box(_hitBoxPrefab, new Vector2(3, 4)).enabled = false;
+            Scenes.Box(_hitBoxPrefab, new Vector2(3, 4), true).enabled = false;
             var music = Scenes.Child(go, "Music").AddComponent<AudioSource>();
             foreach (var (field, value) in new (string, object)[] { ("_lasersEnabled", true), ("_laserFrequency", 1f), ("_laserWaitTime", 0.5f),
                          ("_stopTimeBeforeLaser", 0.5f), ("_maxPlayerDistance", 10f), ("_laserHitBoxPrefab", _hitBoxPrefab), ("_bossMusic", music) })
@@ -45,7 +45,7 @@ public class BossTests : World
 
             var ending = new GameObject("Ending");
             ending.transform.position = new Vector3(16, 14, 0);
-            Scenes.Box(ending, new Vector2(1, 1));
+            Scenes.Box(ending, new Vector2(1, 1), true);
             Scenes.Child(ending, "Cube");
             Engine.Set(ending.AddComponent<EndingScript>(), "_boss", _boss);
         });

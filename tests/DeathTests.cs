@@ -28,7 +28,7 @@ public class DeathTests : World
     public void SpikesHurtAtOnceAndKillASecondLater()
     {
         var player = Level();
-        Engine.Build(() => Scenes.Ground(player.transform.position, new Vector2(1, 1)).tag = "Spikes");
+        Engine.Build(() => Scenes.Box(new GameObject("Spikes") { tag = "Spikes" }, new Vector2(1, 1), true).transform.position = player.transform.position);
         Engine.Step(2);
         Assert.Equal(new[] { "Start", "Hurt" }, AudioSource.Played);
         Engine.Step(45);

@@ -44,7 +44,7 @@ public class ItemTests : World
             next = Item(15);
             var go = new GameObject("Wall");
             go.transform.position = new Vector3(12, 14.5f, 0);
-            Scenes.Box(go, new Vector2(2, 3));
+            Scenes.Box(go, new Vector2(2, 3), true);
             wall = Engine.Set(go.AddComponent<LockedWallScript>(), "_speed", 5);
             for (var i = 0; i < 2; i++)
             {

@@ -19,8 +19,11 @@ public class MoveTests : World
         Hold("Jump", false);
         Engine.Step(60);
         Assert.True(player.Grounded);
-        Assert.InRange(player.transform.position.y, 13f, 14f);
+        Assert.InRange(player.transform.position.y, 13.95f, 14.05f);
         Assert.Equal(new[] { "Jump", "Land" }, AudioSource.Played.FindAll(s => s == "Jump" || s == "Land"));
+        var landed = player.transform.position.x;
+        Engine.Step(20);
+        Assert.True(player.transform.position.x > landed + 1f);
 
         Input.SetAxis("Horizontal", -1);
         Engine.Step(2);

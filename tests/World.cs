@@ -41,7 +41,7 @@ public abstract class World
     {
         var go = new GameObject("Item") { tag = tag };
         go.transform.position = new Vector3(x, 14, 0);
-        Scenes.Box(go, new Vector2(0.5f, 0.5f));
+        Scenes.Box(go, new Vector2(0.5f, 0.5f), true);
         Scenes.Sounds(go, "Grab", "Bounce");
         go.AddComponent<ScreenWrap3D>()._spriteToCopy = Scenes.Child(go, "Model");
         var item = go.AddComponent<PickupAbleItemScript>();
