@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class SheetTests : World
@@ -81,6 +82,21 @@ public class SheetTests : World
         Assert.Contains("Grow", AudioSource.Played);
         Engine.Step(40);
         Assert.InRange(wrap.LevelWidth, 39.9f, 40f);
+    }
+
+    [Fact]
+    public void PlayerFrozenWhileTheSheetShrinksTakesNoCoinUntilItSettles()
+    {
+        var player = Level();
+        var label = GameObject.Find("Text").GetComponent<Text>();
+        Click();
+        Engine.Step(2);
+        player.transform.position = new Vector3(16, 14, 0);
+        Engine.Step(5);
+        Assert.True(Get<ScaleScript>("Mobius Cam").Morphing);
+        Assert.Equal("0/2", label.text);
+        Engine.Step(40);
+        Assert.Equal("1/2", label.text);
     }
 
     [Fact]
