@@ -15,26 +15,20 @@ public class ViewTests : World
     }
 
     [Fact]
-    public void PixelBoyDownsamplesToItsWidthAndBackInBlocks()
+    public void PixelBoyShowsWhatTheCameraRenderedOnTheScreenInBlocks()
     {
         var cam = new GameObject("Camera").AddComponent<Camera>();
-        cam.targetTexture = new RenderTexture(1280, 720, 24);
         var pixel = cam.gameObject.AddComponent<PixelBoy>();
-        pixel.w = 640;
+        pixel.w = 160;
+        for (var y = 0; y < cam.pixelHeight; y++)
+        for (var x = 0; x < cam.pixelWidth; x++)
+            cam.Source.SetPixel(x, y, new Color(x % 7 / 7f, y % 5 / 5f, 0));
         Engine.Step();
-        Assert.Equal(360, Private<int>(pixel, "h"));
-
-        var source = new RenderTexture(1280, 720, 24);
-        for (var y = 0; y < 720; y++)
-        for (var x = 0; x < 1280; x++)
-            source.SetPixel(x, y, new Color(x % 7 / 7f, y % 5 / 5f, 0));
-        var dest = new RenderTexture(1280, 720, 24);
-        typeof(PixelBoy).GetMethod("OnRenderImage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .Invoke(pixel, new object[] { source, dest });
-        for (var y = 0; y < 720; y += 7)
-        for (var x = 0; x < 1280; x += 3)
-            Assert.Equal(source.GetPixel(x / 2 * 2, y / 2 * 2), dest.GetPixel(x, y));
-        Assert.Equal(FilterMode.Point, source.filterMode);
+        Assert.Equal(90, Private<int>(pixel, "h"));
+        for (var y = 0; y < cam.pixelHeight; y++)
+        for (var x = 0; x < cam.pixelWidth; x++)
+            Assert.Equal(cam.Source.GetPixel(x / 2 * 2, y / 2 * 2), Camera.Screen.GetPixel(x, y));
+        Assert.Equal(FilterMode.Point, cam.Source.filterMode);
     }
 
     [Fact]

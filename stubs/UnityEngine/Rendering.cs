@@ -45,9 +45,10 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        /// <summary>Copies source into dest with nearest-pixel sampling.</summary>
+        /// <summary>Copies source into dest with nearest-pixel sampling; a null dest is the screen.</summary>
         public static void Blit(RenderTexture source, RenderTexture dest)
         {
+            dest ??= Camera.Screen;
             for (var y = 0; y < dest.height; y++)
             for (var x = 0; x < dest.width; x++)
                 dest.SetPixel(x, y, source.GetPixel(x * source.width / dest.width, y * source.height / dest.height));
@@ -57,7 +58,11 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         private const int ScreenWidth = 320, ScreenHeight = 180;
-        private RenderTexture _screen;
+        private RenderTexture _rendered;
+
+        /// <summary>Host's part: the screen's image, where cameras without a target texture draw.</summary>
+        public static readonly RenderTexture Screen = new RenderTexture(ScreenWidth, ScreenHeight, 24);
+
         public float orthographicSize = 5f;
         public RenderTexture targetTexture { get; set; }
         public int pixelWidth => targetTexture?.width ?? ScreenWidth;
@@ -66,10 +71,10 @@ namespace UnityEngine
         public static Camera main => Engine.Live().Where(g => g.CompareTag("MainCamera"))
             .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled);
 
-        /// <summary>What the camera rendered this frame, handed to OnRenderImage.</summary>
-        internal RenderTexture Source => _screen != null && _screen.width == pixelWidth && _screen.height == pixelHeight
-            ? _screen
-            : _screen = new RenderTexture(pixelWidth, pixelHeight, 24);
+        /// <summary>What the camera rendered this frame, handed to OnRenderImage; the host's part may draw into it.</summary>
+        public RenderTexture Source => _rendered != null && _rendered.width == pixelWidth && _rendered.height == pixelHeight
+            ? _rendered
+            : _rendered = new RenderTexture(pixelWidth, pixelHeight, 24);
 
         /// <summary>Orthographic, looking down the camera's +z.</summary>
         public Vector3 WorldToViewportPoint(Vector3 position)
