@@ -21,10 +21,10 @@ public class CoinDispenserScript : MonoBehaviour
 
     void FixedUpdate()
     {
-        // Once Shoot is set, every _rate fixed steps spawn _ratePerFrame coins; _rate must be
-        // non-zero.
+        // Once Shoot is set, every _rate fixed steps spawn _ratePerFrame coins until _amount
+        // coins are out; _rate must be non-zero.
         if (Shoot && FixedTime.fixedFrameCount % _rate == 0) {
-            for (int i = 0; i < _ratePerFrame; i++) {
+            for (int i = 0; i < _ratePerFrame && _amount > 0; i++) {
                 Rigidbody2D rb = Instantiate(_coinPrefab).GetComponent<Rigidbody2D>();
                 rb.transform.position = transform.position;
                 // Sideways push is an integer from -5 to 4, since int Random.Range excludes its

@@ -155,9 +155,8 @@ public class ScaleScript : MonoBehaviour
                 rightBlendShape = 100f;
                 width = _levelWidthRange.z;
                 newWidth = _textureRange.z;
-                // Update shifts the center by half the width instead, unlike the absolute value
-                // used at start.
-                newCenter.x -= width / 2f;
+                // As at start, the center x is half the width.
+                newCenter.x = width / 2f;
                 _mobius.Locked = true;
                 break;
         }
@@ -172,13 +171,14 @@ public class ScaleScript : MonoBehaviour
         }
 
         // The render texture is recreated every frame at the lerped width so the sheet image
-        // widens or narrows smoothly.
+        // widens or narrows smoothly; the old one is destroyed.
         if (_cam.targetTexture != null)
         {
             _newWidth = Mathf.Lerp(_newWidth, newWidth, _lerpSpeed);
             var height = _cam.targetTexture.height;
             var depth = _cam.targetTexture.depth;
             _cam.targetTexture.Release();
+            Destroy(_cam.targetTexture);
             _cam.targetTexture = new RenderTexture((int) _newWidth, height, depth);
             _morph.materials[0].SetTexture("_MainTex", _cam.targetTexture);
         }

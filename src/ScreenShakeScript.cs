@@ -25,6 +25,7 @@ public class ScreenShakeScript : MonoBehaviour
             transform.position =
                 _startPos + new Vector3(Random.Range(-_shake, _shake), Random.Range(-_shake, _shake), 0f);
             _shake -= _slowdownSpeed * Time.deltaTime;
+            if (_shake <= 0) transform.position = _startPos;
         }
     }
 

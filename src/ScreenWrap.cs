@@ -20,8 +20,13 @@ public class ScreenWrap : MonoBehaviour
 	{
 		if (DisableMe) { enabled = false; return;
 		}
+		// A copied ScreenWrap carries DisableMe into its own Awake, which runs inside Instantiate.
+		ScreenWrap copiedWrap = _spriteToCopy.GetComponent<ScreenWrap>();
+		bool copiedDisabled = copiedWrap && copiedWrap.DisableMe;
+		if (copiedWrap) copiedWrap.DisableMe = true;
 		_copyLeft = Instantiate(_spriteToCopy).GetComponent<SpriteRenderer>();
 		_copyRight = Instantiate(_spriteToCopy).GetComponent<SpriteRenderer>();
+		if (copiedWrap) copiedWrap.DisableMe = copiedDisabled;
 		if (_spriteToCopy.GetComponent<ScreenWrap>())
 		{
 			_copyLeft.GetComponent<ScreenWrap>().DisableMe = true;

@@ -13,9 +13,16 @@ public class ScreenWrap3D : ScreenWrap
     //intantiates copies of everything we have to double up so when it moves over the border it doesn't immediately flash revealing another spot
 	public override void Awake()
 	{
-		// Base Awake is not called, so DisableMe has no effect here and no sprite copies are made.
+		// Base Awake is not called, so no sprite copies are made; a copied ScreenWrap carries
+		// DisableMe into its own Awake, which runs inside Instantiate.
+		if (DisableMe) { enabled = false; return;
+		}
+		ScreenWrap copiedWrap = _spriteToCopy.GetComponent<ScreenWrap>();
+		bool copiedDisabled = copiedWrap && copiedWrap.DisableMe;
+		if (copiedWrap) copiedWrap.DisableMe = true;
 		_copyModelLeft = Instantiate(_spriteToCopy) as GameObject;
 		_copyModelRight = Instantiate(_spriteToCopy) as GameObject;
+		if (copiedWrap) copiedWrap.DisableMe = copiedDisabled;
 
 		GameObject.Find("Mobius Cam").GetComponent<ScaleScript>().WrapScripts.Add(this);
 	}

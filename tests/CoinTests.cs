@@ -66,6 +66,7 @@ public class CoinTests : World
             Engine.Set(dispenser, "_coinPrefab", prefab);
             Engine.Set(dispenser, "_rate", 5);
             Engine.Set(dispenser, "_ratePerFrame", 2);
+            Engine.Set(dispenser, "_amount", 5);
             Engine.Set(dispenser, "_force", 10f);
         });
         Engine.Step(10);
@@ -77,5 +78,7 @@ public class CoinTests : World
         Assert.All(coins, rb => Assert.Equal(10f, rb.velocity.y));
         Assert.All(coins, rb => Assert.InRange(rb.velocity.x, -5f, 4f));
         Assert.All(coins, rb => Assert.True(rb.transform.position.y > 2f));
+        Engine.Step(20);
+        Assert.Equal(5, GameObject.FindGameObjectsWithTag("Coin").Length);
     }
 }

@@ -58,6 +58,10 @@ public class SheetTests : World
         scaler.State = ScaleScript.MobiusState.Normal;
         Engine.Step(30);
         Assert.Equal(100f, paper.GetBlendShapeWeight(1), 0);
+        Assert.Equal(20f, wrap.LevelCenter.x, 1);
+        var texture = scaler.GetComponent<Camera>().targetTexture;
+        Engine.Step();
+        Assert.True(texture == null);
 
         Click();
         Assert.Equal(ScaleScript.MobiusState.Mobius, scaler.State);

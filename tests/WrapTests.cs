@@ -30,6 +30,18 @@ public class WrapTests : World
         player.transform.position = new Vector3(81, 25, 0);
         Engine.Step();
         Assert.Equal(-39f, player.transform.position.x, 0);
+
+        ScreenWrap self = null;
+        Engine.Build(() =>
+        {
+            var go = new GameObject("Cloud");
+            go.AddComponent<SpriteRenderer>();
+            self = go.AddComponent<ScreenWrap>();
+            self._spriteToCopy = go;
+        });
+        Engine.Step();
+        Assert.True(self.enabled);
+        Assert.False(Private<SpriteRenderer>(self, "_copyLeft").GetComponent<ScreenWrap>().enabled);
     }
 
     [Fact]
@@ -54,5 +66,14 @@ public class WrapTests : World
         wrap.DestroyMe();
         Engine.Step();
         Assert.All(copies, c => Assert.False(c));
+
+        ScreenWrap3D self = null;
+        Engine.Build(() =>
+        {
+            self = new GameObject("Barrel").AddComponent<ScreenWrap3D>();
+            self._spriteToCopy = self.gameObject;
+        });
+        Engine.Step();
+        Assert.False(Private<GameObject>(self, "_copyModelLeft").GetComponent<ScreenWrap3D>().enabled);
     }
 }
