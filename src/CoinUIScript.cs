@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class CoinUIScript : MonoBehaviour
 {
-    private int _goalAmount, _goal;
+    private int _goalAmount, _collected;
     [SerializeField]
     private Color _goldCol;
     private Image _coin;
@@ -51,7 +51,7 @@ public class CoinUIScript : MonoBehaviour
         _coin.transform.localEulerAngles = new Vector3(0, _amplitude * Mathf.Sin(FixedTime.fixedFrameCount*0.2f), _coin.transform.localEulerAngles.z);
         _textRect.anchoredPosition = Vector2.Lerp(_textRect.anchoredPosition, _textRectStart + Vector2.up * Random.Range(-_shake, _shake) + Vector2.right * Random.Range(-_shake, _shake), 0.2f);
         // Reacts only when the collected count changed, bumping wobble and shake up to 50 and 100.
-        if (int.Parse(_text.text) != _goal)
+        if (int.Parse(_text.text) != _collected)
         {
             _amplitude += 20;
             if (_amplitude > 50) {
@@ -63,7 +63,7 @@ public class CoinUIScript : MonoBehaviour
                 _shake = 100;
             }
 
-            _text.text = _goal.ToString();
+            _text.text = _collected.ToString();
 
             // Reaching the goal turns the icon gold and opens the exit door, when a door exists.
             if (int.Parse(_text.text) == _goalAmount) {
@@ -81,6 +81,6 @@ public class CoinUIScript : MonoBehaviour
     }
 
     public void AddCoin(int amount = 1) {
-        _goal += amount;
+        _collected += amount;
     }
 }
