@@ -80,8 +80,7 @@ public class PickupAbleItemScript : MonoBehaviour
                 // player by over 0.3 horizontally.
                 if (FixedTime.fixedFrameCount % 17 == 0)
                 {
-                    var localPosition = transform.position;
-                    if (Mathf.Abs(localPosition.x - ObjectToFollow.position.x) > 0.3f)
+                    if (Mathf.Abs(transform.position.x - ObjectToFollow.position.x) > 0.3f)
                     {
                         _bounceSwitch = !_bounceSwitch;
                         _snd.Play("Bounce", volume: 0.15f);

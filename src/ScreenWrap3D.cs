@@ -20,8 +20,8 @@ public class ScreenWrap3D : ScreenWrap
 		ScreenWrap copiedWrap = _spriteToCopy.GetComponent<ScreenWrap>();
 		bool copiedDisabled = copiedWrap && copiedWrap.DisableMe;
 		if (copiedWrap) copiedWrap.DisableMe = true;
-		_copyModelLeft = Instantiate(_spriteToCopy) as GameObject;
-		_copyModelRight = Instantiate(_spriteToCopy) as GameObject;
+		_copyModelLeft = Instantiate(_spriteToCopy);
+		_copyModelRight = Instantiate(_spriteToCopy);
 		if (copiedWrap) copiedWrap.DisableMe = copiedDisabled;
 
 		GameObject.Find("Mobius Cam").GetComponent<ScaleScript>().WrapScripts.Add(this);
@@ -55,8 +55,8 @@ public class ScreenWrap3D : ScreenWrap
 		// Unlike the base class, this always uses LevelWidth, with no raise to 120 at height.
 		Display = (Mathf.Abs(transform.position.x - (LevelCenter.x + LevelWidth / 2f)) < 2f || Mathf.Abs(transform.position.x - (LevelCenter.x - LevelWidth / 2f)) < 2f);
 
-		_copyModelLeft.gameObject.SetActive(Display);
-		_copyModelRight.gameObject.SetActive(Display);
+		_copyModelLeft.SetActive(Display);
+		_copyModelRight.SetActive(Display);
 	}
 
 	/// <summary>
@@ -69,7 +69,7 @@ public class ScreenWrap3D : ScreenWrap
 
 	public override void DestroyMe()
 	{
-		Destroy(_copyModelLeft.gameObject);
-		Destroy(_copyModelRight.gameObject);
+		Destroy(_copyModelLeft);
+		Destroy(_copyModelRight);
 	}
 }
