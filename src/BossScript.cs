@@ -204,9 +204,9 @@ public class BossScript : MonoBehaviour
             case BossState.Death:
                 // Death shows a flashing horizontal beam for the 1 second set by Kill, then
                 // shrinks and spins; it uses _laser, so it needs _lasersEnabled.
-                Vector3 playerPos2 = transform.position + Vector3.back*30;
-                _lidsParent.rotation = Quaternion.Lerp(_lidsParent.rotation, Quaternion.Lerp(Quaternion.Euler(new Vector3(0, -180, 0)) ,Quaternion.LookRotation(playerPos2 - transform.position), 0.8f), 0.1f);
-                _eyeParent.rotation = Quaternion.Lerp(_eyeParent.rotation, Quaternion.LookRotation(playerPos2 - transform.position), 0.1f);
+                Vector3 behindPos = transform.position + Vector3.back*30;
+                _lidsParent.rotation = Quaternion.Lerp(_lidsParent.rotation, Quaternion.Lerp(Quaternion.Euler(new Vector3(0, -180, 0)) ,Quaternion.LookRotation(behindPos - transform.position), 0.8f), 0.1f);
+                _eyeParent.rotation = Quaternion.Lerp(_eyeParent.rotation, Quaternion.LookRotation(behindPos - transform.position), 0.1f);
                 _laserWaitTimer -= Time.deltaTime;
                 if (_laserWaitTimer > 0) {
                     _laser.enabled = true;

@@ -90,18 +90,18 @@ public class TimedCoinsScript : MonoBehaviour
 					}
 					for (int i = 0; i < _startPositions.Count; i++)
                     {
-						var tempObj = Instantiate(_coinPrefab, transform);
-						tempObj.transform.position = _startPositions[i];
-						tempObj.transform.GetChild(0).GetComponent<Renderer>().materials[0].color = Color.blue;
-						tempObj.transform.GetChild(0).GetComponent<Renderer>().materials[1].color = Color.cyan;
+						var coin = Instantiate(_coinPrefab, transform);
+						coin.transform.position = _startPositions[i];
+						coin.transform.GetChild(0).GetComponent<Renderer>().materials[0].color = Color.blue;
+						coin.transform.GetChild(0).GetComponent<Renderer>().materials[1].color = Color.cyan;
 
 						if (i>0)
                         {
-							tempObj.SetActive(false);
+							coin.SetActive(false);
                         }
 						else
                         {
-							_firstCoin = tempObj;
+							_firstCoin = coin;
                         }
 					}
                 }
