@@ -20,13 +20,8 @@ public class ScreenWrap : MonoBehaviour
 	{
 		if (DisableMe) { enabled = false; return;
 		}
-		// A copied ScreenWrap carries DisableMe into its own Awake, which runs inside Instantiate.
-		ScreenWrap copiedWrap = _spriteToCopy.GetComponent<ScreenWrap>();
-		bool copiedDisabled = copiedWrap && copiedWrap.DisableMe;
-		if (copiedWrap) copiedWrap.DisableMe = true;
-		_copyLeft = Instantiate(_spriteToCopy).GetComponent<SpriteRenderer>();
-		_copyRight = Instantiate(_spriteToCopy).GetComponent<SpriteRenderer>();
-		if (copiedWrap) copiedWrap.DisableMe = copiedDisabled;
+		_copyLeft = InstantiateCopy().GetComponent<SpriteRenderer>();
+		_copyRight = InstantiateCopy().GetComponent<SpriteRenderer>();
 		if (_spriteToCopy.GetComponent<ScreenWrap>())
 		{
 			_copyLeft.GetComponent<ScreenWrap>().DisableMe = true;
@@ -35,6 +30,20 @@ public class ScreenWrap : MonoBehaviour
 		_playerSprite = _spriteToCopy.GetComponent<SpriteRenderer>();
 
 		GameObject.Find("Mobius Cam").GetComponent<ScaleScript>().WrapScripts.Add(this);
+	}
+
+	/// <summary>
+	/// A copy of _spriteToCopy; a ScreenWrap on it carries DisableMe into its own Awake, which runs
+	/// inside Instantiate.
+	/// </summary>
+	protected GameObject InstantiateCopy()
+	{
+		ScreenWrap copiedWrap = _spriteToCopy.GetComponent<ScreenWrap>();
+		bool copiedDisabled = copiedWrap && copiedWrap.DisableMe;
+		if (copiedWrap) copiedWrap.DisableMe = true;
+		GameObject copy = Instantiate(_spriteToCopy);
+		if (copiedWrap) copiedWrap.DisableMe = copiedDisabled;
+		return copy;
 	}
 
 	public virtual void Update()

@@ -13,16 +13,11 @@ public class ScreenWrap3D : ScreenWrap
     //intantiates copies of everything we have to double up so when it moves over the border it doesn't immediately flash revealing another spot
 	public override void Awake()
 	{
-		// Base Awake is not called, so no sprite copies are made; a copied ScreenWrap carries
-		// DisableMe into its own Awake, which runs inside Instantiate.
+		// Base Awake is not called, so no sprite copies are made.
 		if (DisableMe) { enabled = false; return;
 		}
-		ScreenWrap copiedWrap = _spriteToCopy.GetComponent<ScreenWrap>();
-		bool copiedDisabled = copiedWrap && copiedWrap.DisableMe;
-		if (copiedWrap) copiedWrap.DisableMe = true;
-		_copyModelLeft = Instantiate(_spriteToCopy);
-		_copyModelRight = Instantiate(_spriteToCopy);
-		if (copiedWrap) copiedWrap.DisableMe = copiedDisabled;
+		_copyModelLeft = InstantiateCopy();
+		_copyModelRight = InstantiateCopy();
 
 		GameObject.Find("Mobius Cam").GetComponent<ScaleScript>().WrapScripts.Add(this);
 	}
